@@ -88,7 +88,7 @@ public class SoundManager : MonoBehaviour {
     }
 		public void PlaySound(AudioClip clip)
 		{			
-			if (!MusicEnable) {
+			if (!SoundEnable) {
 				return;				
 			}
 			PlaySound(clip, 1);
@@ -96,7 +96,7 @@ public class SoundManager : MonoBehaviour {
 	
 		public void PlaySound(AudioClip clip, float volume)
 		{
-			if (!MusicEnable) {
+			if (!SoundEnable) {
 				return;
 				
 			}

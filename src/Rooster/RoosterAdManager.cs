@@ -258,6 +258,14 @@ namespace Rooster
         }
 
         /// <summary>
+        /// The more-games screen's back press returns to the scene it came from.
+        /// </summary>
+        public void OnClickBack()
+        {
+            Application.LoadLevel(moregamebackScene);
+        }
+
+        /// <summary>
         /// Scoreboard
         /// </summary>
         public void GetLeaderBoard() { }
