@@ -54,7 +54,8 @@ namespace UnityEngine
             this.name = name;
             inScene = !Loop.buildingPrefab;
             if (inScene) Loop.objects.Add(this);
-            tr = AddComponent<Transform>();
+            tr = new Transform { gameObject = this, awoken = true };
+            comps.Add(tr);
         }
 
         public Transform transform { get { return tr; } }

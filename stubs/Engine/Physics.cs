@@ -74,7 +74,7 @@ namespace UnityEngine
                 float d = axis == 0 ? delta.x : delta.y;
                 foreach (var c in solids)
                 {
-                    if (!c.Box(out var bMin, out var bMax)) continue;
+                    if (!c.Box(out var bMin, out var bMax) || Overlap(min, max, bMin, bMax)) continue;
                     var mMin = min; var mMax = max;
                     if (axis == 0) { mMin.x += d; mMax.x += d; } else { mMin.y += d; mMax.y += d; }
                     if (!Overlap(mMin, mMax, bMin, bMax)) continue;
