@@ -231,11 +231,11 @@ namespace UnityEngine
         public static void Step()
         {
             Frame++;
-            foreach (var mb in Live()) if (!mb.started) { mb.started = true; Call(mb, "Start"); }
-            foreach (var mb in Live()) Call(mb, "FixedUpdate");
+            foreach (var mb in Live(false)) if (!mb.started) { mb.started = true; Call(mb, "Start"); }
+            foreach (var mb in Live(true)) Call(mb, "FixedUpdate");
             Physics2D.Step();
-            foreach (var mb in Live()) Call(mb, "Update");
-            foreach (var mb in Live())
+            foreach (var mb in Live(true)) Call(mb, "Update");
+            foreach (var mb in Live(false))
                 foreach (var c in mb.routines.ToArray())
                     if (c.frame < Frame && Time.time >= c.wakeAt - 0.0001f && mb.routines.Contains(c))
                     {
@@ -258,11 +258,12 @@ namespace UnityEngine
             if (pendingScene != null) { var s = pendingScene; pendingScene = null; Load(s); }
         }
 
-        static IEnumerable<MonoBehaviour> Live()
+        /// <summary>Enabled scripts on active objects; with onlyStarted, those whose Start has run.</summary>
+        static IEnumerable<MonoBehaviour> Live(bool onlyStarted)
         {
             return objects.ToArray().Where(g => !g.destroyed && g.activeInHierarchy)
                 .SelectMany(g => g.comps.OfType<MonoBehaviour>().ToArray())
-                .Where(mb => mb.enabled && mb.awoken && !mb.destroyed);
+                .Where(mb => mb.enabled && mb.awoken && !mb.destroyed && (mb.started || !onlyStarted));
         }
 
         static void Kill(GameObject root, bool disable)
@@ -392,7 +393,7 @@ namespace UnityEngine
         static IEnumerable<FieldInfo> Fields(Type t)
         {
             return t.GetFields(BindingFlags.Instance | BindingFlags.Public)
-                .Where(f => !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType));
+                .Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType));
         }
 
         static object Remap(object v, Dictionary<Object, Object> map)
