@@ -146,7 +146,6 @@ namespace UnityEngine
             get { return parentTr == null ? localPosition : parentTr.position + localPosition; }
             set { localPosition = parentTr == null ? value : value - parentTr.position; }
         }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public void Translate(Vector3 v) { position = position + v; }

@@ -18,21 +18,21 @@ public class tk2dButton : MonoBehaviour
     public void Press()
     {
         held = true;
-        if (ButtonDownEvent != null) ButtonDownEvent(this);
+        if (ButtonDownEvent != null) Loop.Guard(() => ButtonDownEvent(this));
         StartCoroutine(AutoFire());
     }
 
     public void Release()
     {
         held = false;
-        if (ButtonUpEvent != null) ButtonUpEvent(this);
+        if (ButtonUpEvent != null) Loop.Guard(() => ButtonUpEvent(this));
     }
 
     IEnumerator AutoFire()
     {
         while (held)
         {
-            if (ButtonAutoFireEvent != null) ButtonAutoFireEvent(this);
+            if (ButtonAutoFireEvent != null) Loop.Guard(() => ButtonAutoFireEvent(this));
             yield return null;
         }
     }

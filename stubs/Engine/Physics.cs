@@ -150,7 +150,7 @@ namespace UnityEngine
 /// <summary>Small working replacement of the 2D character controller: moves its box, stopped by solid boxes.</summary>
 public class CharacterController2D : MonoBehaviour
 {
-    public class CharacterCollisionState2D { public bool right, left, above, below; }
+    public class CharacterCollisionState2D { public bool below; }
 
     [NonSerialized] public CharacterCollisionState2D collisionState = new CharacterCollisionState2D();
     [NonSerialized] public Vector3 velocity;
@@ -164,13 +164,7 @@ public class CharacterController2D : MonoBehaviour
     {
         var wanted = deltaMovement;
         var hits = Physics2D.Sweep(GetComponent<BoxCollider2D>(), ref deltaMovement);
-        collisionState = new CharacterCollisionState2D
-        {
-            below = wanted.y < 0 && deltaMovement.y > wanted.y,
-            above = wanted.y > 0 && deltaMovement.y < wanted.y,
-            right = wanted.x > 0 && deltaMovement.x < wanted.x,
-            left = wanted.x < 0 && deltaMovement.x > wanted.x,
-        };
+        collisionState = new CharacterCollisionState2D { below = wanted.y < 0 && deltaMovement.y > wanted.y };
         velocity = deltaMovement * (1 / Time.deltaTime);
         foreach (var hit in hits)
             if (onControllerCollidedEvent != null) onControllerCollidedEvent(new RaycastHit2D { collider = hit });

@@ -69,7 +69,6 @@ namespace UnityEngine
             if (pressed && held.Add(k)) down.Add(k);
             if (!pressed) held.Remove(k);
         }
-        public static void EndFrame() { down.Clear(); }
     }
 
     public static class LayerMask
