@@ -13,9 +13,8 @@ using Xunit;
 
 public abstract class Game : IDisposable
 {
-    static readonly List<string> serverLines = new List<string>();
-    static readonly int port = FreePort();
-    static readonly HttpListener server = AdServer.Server.Start(port, AdServer.Server.DataFile, l => { lock (serverLines) serverLines.Add(l); });
+    readonly List<string> serverLines = new List<string>();
+    readonly HttpListener server;
     protected readonly string Path = System.IO.Path.GetTempFileName();
     protected readonly List<string> Lines = new List<string>();
 
@@ -23,11 +22,16 @@ public abstract class Game : IDisposable
     {
         File.Delete(Path);
         Loop.Print = Lines.Add;
+        int port = FreePort();
+        server = AdServer.Server.Start(port, AdServer.Server.DataFile, l => { lock (serverLines) serverLines.Add(l); });
         Host.ServerUrl = "http://127.0.0.1:" + port;
-        lock (serverLines) serverLines.Clear();
     }
 
-    public void Dispose() { File.Delete(Path); }
+    public void Dispose()
+    {
+        server.Stop();
+        File.Delete(Path);
+    }
 
     protected static int FreePort()
     {
@@ -38,7 +42,7 @@ public abstract class Game : IDisposable
         return p;
     }
 
-    protected static List<string> ServerLines { get { lock (serverLines) return serverLines.ToList(); } }
+    protected List<string> ServerLines { get { lock (serverLines) return serverLines.ToList(); } }
 
     /// <summary>Starts at a scene with the given PlayerPrefs, runs the commands and returns what was printed since.</summary>
     protected List<string> Start(string scene, params string[] commands)

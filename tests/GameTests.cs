@@ -49,9 +49,8 @@ public class GameTests : Game
     [Fact]
     public void G3_PickUpsCountOnTheHudWithTheirSounds()
     {
-        var lines = Run();
         Level(1);
-        lines = Run("hold Right 1.5");
+        var lines = Run("hold Right 1.5");
         Assert.Equal(new[] { "2/2", "1/1", "1/2", "1" }, new[] { "TxtNumberCoin", "TxtNumberStar", "TxtNumberKey", "TxtNumberBullet" }.Select(Text));
         Assert.Equal(new[] { "[sound] coin", "[sound] coin", "[sound] star", "[sound] bullet_reward" }, lines.Where(l => l.StartsWith("[sound]")));
         Teleport(13);
@@ -77,7 +76,6 @@ public class GameTests : Game
     public void G5_CheckPointMovesTheRespawnPoint()
     {
         Level(1);
-        var lines = Run();
         Teleport(16);
         Assert.Contains("[sound] checkpoint", Lines);
         Assert.Equal(16, Map.posCheckPoint.x);
