@@ -267,9 +267,9 @@ namespace UnityEngine
 
         static void Kill(GameObject root, bool disable)
         {
+            if (disable && root.activeInHierarchy && !root.destroyed) Disable(root);
             foreach (var g in root.Tree().ToArray())
             {
-                if (disable && g.activeInHierarchy && !g.destroyed) Disable(g);
                 g.destroyed = true;
                 foreach (var c in g.comps) c.destroyed = true;
             }
@@ -300,15 +300,17 @@ namespace UnityEngine
                     else if (c is MonoBehaviour mb && mb.enabled) Call(mb, "OnEnable");
         }
 
+        /// <summary>OnDisable for a root that was active and its children that were active under it.</summary>
         static void Disable(GameObject root)
         {
-            foreach (var g in root.Tree().ToArray())
-                foreach (var mb in g.comps.OfType<MonoBehaviour>().ToArray())
-                {
-                    if (!mb.awoken) continue;
-                    mb.routines.Clear();
-                    if (mb.enabled) Call(mb, "OnDisable");
-                }
+            foreach (var mb in root.comps.OfType<MonoBehaviour>().ToArray())
+            {
+                if (!mb.awoken) continue;
+                mb.routines.Clear();
+                if (mb.enabled) Call(mb, "OnDisable");
+            }
+            foreach (var child in root.transform.children.ToArray())
+                if (child.gameObject.selfActive) Disable(child.gameObject);
         }
 
         internal static MethodInfo Find(Type type, string name, int args)
