@@ -360,18 +360,14 @@ namespace UnityEngine
         {
             var root = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            GameObject copy = null;
-            deferred.Push(new List<Component>());
-            try
+            Build(() =>
             {
-                copy = CloneTree(root, null, map);
-                copy.name = root.name + "(Clone)";
+                CloneTree(root, null, map).name = root.name + "(Clone)";
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component src && !(src is Transform))
                         foreach (var f in Fields(src.GetType()))
                             f.SetValue(pair.Value, Remap(f.GetValue(src), map));
-            }
-            finally { foreach (var c in deferred.Pop()) Wake(c); }
+            });
             return map[original];
         }
 
