@@ -6,6 +6,6 @@ public class BulletRewardAI : MonoBehaviour
 	{
 		// Bobs 0.3 units and back. The random duration of 0.8–1.2 s keeps neighbouring items out
 		// of step.
-		LeanTween.moveLocalY(gameObject, transform.position.y + 0.3f, Random.Range(0.8f, 1.2f)).setLoopPingPong();
+		LeanTween.moveLocalY(gameObject, transform.localPosition.y + 0.3f, Random.Range(0.8f, 1.2f)).setLoopPingPong();
 	}
 }

@@ -36,6 +36,7 @@ public class HUDText : MonoBehaviour
     /// </summary>
     public void SetText(Vector3 pos, string txt)
     {
+        LeanTween.cancel(txtText.gameObject);
         txtText.text = txt;
         pos.y += 1;
         txtText.transform.position = pos;

@@ -44,6 +44,7 @@ public class SoundManager : MonoBehaviour {
     {
         if (!MusicEnable)
         {
+            music = audio;
             return;
         }
         music.Stop();

@@ -43,8 +43,9 @@ public class SoundTrackUtils : SoundManager
 
     void Awake()
     {
-        // Survives scene loads, so a scene carrying its own copy creates a duplicate.
+        // Survives scene loads; a scene carrying its own copy destroys that copy in Start.
         DontDestroyOnLoad(gameObject);
+        if (ins == null) ins = this;
         // Set in Awake so music is assigned before any Start calls InitMusic.
         music = menuMusic;
     }
@@ -52,10 +53,10 @@ public class SoundTrackUtils : SoundManager
     void Start()
     {
         SoundTrackUtils[] instances = FindObjectsOfType<SoundTrackUtils>();
-        // Only the second found copy is destroyed per Start.
-        if (instances.Length > 1)
+        // A copy that is not the kept instance destroys itself.
+        if (instances.Length > 1 && GetInstance != this)
         {
-            Destroy(instances[1].gameObject);
+            Destroy(gameObject);
         }
     }
 

@@ -42,6 +42,8 @@ public class MenuTests : Game
         Assert.Equal("btn_setting/0", Find<tk2dSprite>("ButtonMusic").spriteName);
         Assert.Contains("[music] menu_music play", Run("tap ButtonMusic"));
         Assert.Equal("btn_setting/1", Find<tk2dSprite>("ButtonMusic").spriteName);
+        Run("tap ButtonMusic", "tap ButtonPlay", "wait 0.6", "click Grid/1", "tap ButtonSkipTutorial", "tap ButtonPause");
+        Assert.Contains("[music] game_music play", Run("tap ButtonMusic"));
     }
 
     [Fact]

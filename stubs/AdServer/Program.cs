@@ -30,9 +30,13 @@ namespace AdServer
                     else if (data.TryGetProperty(route, out var entry)) body = entry.GetRawText();
                     else ctx.Response.StatusCode = 404;
                     var bytes = Encoding.UTF8.GetBytes(body);
-                    ctx.Response.ContentType = "application/json";
-                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    ctx.Response.Close();
+                    try
+                    {
+                        ctx.Response.ContentType = "application/json";
+                        ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        ctx.Response.Close();
+                    }
+                    catch (Exception) { return; } // stopped while answering
                 }
             }) { IsBackground = true }.Start();
             return listener;

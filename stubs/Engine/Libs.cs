@@ -161,6 +161,11 @@ public static class LeanTween
         });
     }
 
+    public static void cancel(GameObject go)
+    {
+        tweens.RemoveAll(d => ReferenceEquals(d.target, go));
+    }
+
     internal static void Step()
     {
         foreach (var d in tweens.ToArray())
