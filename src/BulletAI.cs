@@ -51,7 +51,7 @@ public class BulletAI : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D col)
 	{
-		if (col.tag.Equals("Monster", System.StringComparison.Ordinal))
+		if (col.tag.Equals(Tags.MONSTER, System.StringComparison.Ordinal))
 		{
 			// The explosion spawns at the bullet's position before the bullet returns to the pool.
 			// The monster is destroyed, not pooled.
@@ -66,7 +66,7 @@ public class BulletAI : MonoBehaviour
 		if (col.collider == null) return;
 
 		// Hitting a tagged collider does not despawn the bullet; only the timer does.
-		if (col.collider.tag.Equals("Untagged", System.StringComparison.Ordinal))
+		if (col.collider.tag.Equals(Tags.UNTAGGED, System.StringComparison.Ordinal))
 		{
 			PathologicalGames.PoolManager.Pools["Particles"].Despawn(transform);
 		}

@@ -56,24 +56,24 @@ public class CharacterAI : MonoBehaviour
 	private void onTriggerEnterEvent(Collider2D obj)
 	{
 		// Tags are compared ordinally, so they must match exactly, including case.
-		if (obj.tag.Equals("Coin", System.StringComparison.Ordinal))
+		if (obj.tag.Equals(Tags.COIN, System.StringComparison.Ordinal))
 		{
 			Destroy(obj.gameObject);
 			MapManager.GetInstance.UpdateCoin();
 			SoundTrackUtils.GetInstance.PlayCollectCoin();
 		}
-		else if (obj.tag.Equals("Star", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.STAR, System.StringComparison.Ordinal))
 		{
 			Destroy(obj.gameObject);
 			MapManager.GetInstance.UpdateStar();
 			SoundTrackUtils.GetInstance.PlayCollectStar();
 		}
-		else if (obj.tag.Equals("Key", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.KEY, System.StringComparison.Ordinal))
 		{
 			Destroy(obj.gameObject);
 			MapManager.GetInstance.UpdateKey();
 		}
-		else if (obj.tag.Equals("CanGat", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.CANGAT, System.StringComparison.Ordinal))
 		{
 			// The gate opens only when the map's finish conditions hold; otherwise a HUD message
 			// is shown instead.
@@ -93,7 +93,7 @@ public class CharacterAI : MonoBehaviour
 				}
 			);
 		}
-		else if (obj.tag.Equals("CheckPoint", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.CHECKPOINT, System.StringComparison.Ordinal))
 		{
 			MapManager.GetInstance.CheckPoint(obj.transform.position, () =>
 				{
@@ -104,7 +104,7 @@ public class CharacterAI : MonoBehaviour
 			// its callback.
 			SoundTrackUtils.GetInstance.PlayCheckPoint();
 		}
-		else if (obj.tag.Equals("Trap", System.StringComparison.Ordinal) || obj.tag.Equals("Monster", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.TRAP, System.StringComparison.Ordinal) || obj.tag.Equals(Tags.MONSTER, System.StringComparison.Ordinal))
 		{
 			// The player is hidden before a life is taken. With lives left, HoiSinh respawns them
 			// at the last checkpoint after 2 s.
@@ -124,7 +124,7 @@ public class CharacterAI : MonoBehaviour
 				});
 			}
 		}
-		else if (obj.tag.Equals("GateFinish", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.GATE_FINISH, System.StringComparison.Ordinal))
 		{
 			// endGame is set first. The sequence then stops map coroutines, hides the player,
 			// spawns effects at 1 s and 2 s, and saves the level at 4 s.
@@ -156,7 +156,7 @@ public class CharacterAI : MonoBehaviour
 					GameManager.GetInstance.FinishGame();
 				});
 		}
-		else if (obj.tag.Equals("GravityTable", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.GRVITY_TABLE, System.StringComparison.Ordinal))
 		{
 			var table = obj.GetComponent<GravityTableAI>();
 			table.Play();
@@ -167,28 +167,28 @@ public class CharacterAI : MonoBehaviour
 					_characterMove.ResetJumpHeight();
 				});
 		}
-		else if (obj.tag.Equals("GravityTableOpen", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.GRVITY_TABLE_OPEN, System.StringComparison.Ordinal))
 		{
 			var table = obj.GetComponent<GravityTableOpen>();
 			table.Open();
 		}
-		else if (obj.tag.Equals("Door", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.DOOR, System.StringComparison.Ordinal))
 		{
 			var door = obj.GetComponent<DoorAI>();
 			door.Transport();
 		}
-		else if (obj.tag.Equals("BulletReward", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.BULLET_REWARD, System.StringComparison.Ordinal))
 		{
 			MapManager.GetInstance.UpdateBullet();
 			Destroy(obj.gameObject);
 			SoundTrackUtils.GetInstance.BulletReward();
 		}
-		else if (obj.tag.Equals("ChainOpen", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.CHAIN_OPEN, System.StringComparison.Ordinal))
 		{
 			var chain = obj.GetComponent<ChainOpen>();
 			chain.Open();
 		}
-		else if (obj.tag.Equals("Life", System.StringComparison.Ordinal))
+		else if (obj.tag.Equals(Tags.LIFE, System.StringComparison.Ordinal))
 		{
 			Destroy(obj.gameObject);
 			MapManager.GetInstance.UpdateLife(1);
@@ -200,7 +200,7 @@ public class CharacterAI : MonoBehaviour
 	#region Collider event
 	private void onControllerCollider(RaycastHit2D obj)
 	{
-		if (obj.collider.tag.Equals("IceTrap", System.StringComparison.Ordinal))
+		if (obj.collider.tag.Equals(Tags.ICE_TRAP, System.StringComparison.Ordinal))
 		{
 			var ice = obj.collider.GetComponent<IceAI>();
 			ice.Action();
