@@ -98,7 +98,7 @@ public class GameUtils : MonoBehaviour
         GameObject resGO = Instantiate<GameObject>((GameObject)Resources.Load(path));
 
         string[] splitPath = path.Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
-        resGO.name = splitPath[(splitPath.Length - 1)];
+        resGO.name = splitPath[splitPath.Length - 1];
 
         if (dontDetroyOnLoad)
             DontDestroyOnLoad(resGO);

@@ -68,16 +68,13 @@ namespace Rooster
         /// </summary>
         private void Update()
         {
-            // ReSharper disable once SwitchStatementMissingSomeCases
-            switch (Input.GetKeyDown(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
-                case true:
-                    if (RoosterPopupUpdate.IsShow)
-                    {
-                        return;
-                    }
-                    Show();
-                    break;
+                if (RoosterPopupUpdate.IsShow)
+                {
+                    return;
+                }
+                Show();
             }
         }
     }

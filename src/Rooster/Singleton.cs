@@ -46,10 +46,10 @@ namespace Rooster
         {
             // Each Awake removes at most one duplicate, the second object found. Subclasses must
             // call base.Awake() for this to run.
-            T[] rooterSingleton = FindObjectsOfType<T>();
-            if (rooterSingleton.Length > 1)
+            T[] instances = FindObjectsOfType<T>();
+            if (instances.Length > 1)
             {
-                Destroy(rooterSingleton[1].gameObject);
+                Destroy(instances[1].gameObject);
             }
         }
     }

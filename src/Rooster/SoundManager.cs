@@ -101,10 +101,10 @@ namespace Rooster
         {
             if (musicList.Count > 0)
             {
-                var mScore = musicList.SingleOrDefault(d => d.name == music);
-                if (mScore != null)
+                var audio = musicList.SingleOrDefault(d => d.name == music);
+                if (audio != null)
                 {
-                    mScore.Stop();
+                    audio.Stop();
                 }
             }
         }
@@ -168,10 +168,10 @@ namespace Rooster
                 }
                 return;
             }
-            var levelClip = sounds.SingleOrDefault(d => d.name == soundName);
+            var clip = sounds.SingleOrDefault(d => d.name == soundName);
             // Creates a temporary source for each call, so overlapping sounds do not cut each
             // other off.
-            AudioSource.PlayClipAtPoint(levelClip, position, volume);
+            AudioSource.PlayClipAtPoint(clip, position, volume);
         }
 
         public void SoundOn()
