@@ -9,7 +9,7 @@ public class AdTests : Game
     static RoosterAdManager Ads { get { return RoosterAdManager.Instance; } }
 
     [Fact]
-    public void R1_NewerServerVersionOpensTheUpdatePopup()
+    public void NewerServerVersionOpensTheUpdatePopup()
     {
         Start("MenuScene", "wait 0.1");
         Assert.True(RoosterPopupUpdate.IsShow);
@@ -20,7 +20,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R1_UpdatePopupOnlyForAHigherVersionAndForcedCancelQuits()
+    public void UpdatePopupOnlyForAHigherVersionAndForcedCancelQuits()
     {
         Host.Start("MenuScene", Path);
         Ads.gameVersion = 2;
@@ -38,7 +38,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R2_AdsAreFetchedOnceLoggedAndShuffledWhenRandom()
+    public void AdsAreFetchedOnceLoggedAndShuffledWhenRandom()
     {
         Start("MoreGameLandscape", "wait 0.1");
         Assert.Equal(3, ServerLines.Count(l => l.Contains("objectType=gameAd") && l.Contains("type=view")));
@@ -61,7 +61,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R2_FailedRequestAnswersWithNoJsonAndTheGameGoesOn()
+    public void FailedRequestAnswersWithNoJsonAndTheGameGoesOn()
     {
         Host.ServerUrl = "http://127.0.0.1:" + FreePort();
         var lines = Start("MoreGameLandscape", "wait 0.1", "key Escape");
@@ -77,7 +77,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R3_EscapeShowsTheExitPopupWithAnAd()
+    public void EscapeShowsTheExitPopupWithAnAd()
     {
         Start("MoreGameLandscape", "wait 0.1", "key Escape");
         Assert.False(RoosterPopupExit.IsShow);
@@ -95,14 +95,14 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R4_GooglePlusUsesTheGamesIdOnceItsInfoCame()
+    public void GooglePlusUsesTheGamesIdOnceItsInfoCame()
     {
         Start("MenuScene", "wait 0.1");
         Assert.Contains("[url] https://plus.google.com/+PlatformGame?bg=https%3A%2F%2Fexample.com%2Fad-bg.png", Run("click RoosterAdManager ShowGooglePlus"));
     }
 
     [Fact]
-    public void R5_SoundManagerPlaysMusicByNameAndSoundsBySwitch()
+    public void SoundManagerPlaysMusicByNameAndSoundsBySwitch()
     {
         Host.Start("Loading", Path);
         var sound = new GameObject("Sound").AddComponent<Rooster.SoundManager>();
@@ -122,7 +122,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R6_SingletonsFindTheSceneInstanceOrCreateOne()
+    public void SingletonsFindTheSceneInstanceOrCreateOne()
     {
         Host.Start("MoreGameLandscape", Path);
         Assert.Same(GameObject.Find("RoosterPopupExit").GetComponent<RoosterPopupExit>(), RoosterPopupExit.Instance);
@@ -136,7 +136,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void R7_InterstitialShowsOnlyOnceLoadedAndOnce()
+    public void InterstitialShowsOnlyOnceLoadedAndOnce()
     {
         Host.Start("Loading", Path);
         var ads = AdmobManager.Instance;
@@ -149,7 +149,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void P1_AdmobWPStoresTheFlagAndTellsSubscribers()
+    public void AdmobWPStoresTheFlagAndTellsSubscribers()
     {
         Host.Start("Loading", Path);
         var wp = new GameObject("Admob").AddComponent<AdmobWP>();
@@ -161,7 +161,7 @@ public class AdTests : Game
     }
 
     [Fact]
-    public void P2_ProgressOnlyMovesForwardKeepsTheBestTimeAndSurvivesARestart()
+    public void ProgressOnlyMovesForwardKeepsTheBestTimeAndSurvivesARestart()
     {
         Host.Start("Loading", Path);
         GameUtils.PassLevel(3);

@@ -7,7 +7,7 @@ public class GameTests : Game
     static MapManager Map { get { return MapManager.GetInstance; } }
 
     [Fact]
-    public void G1_LevelLoadsWithTutorialMusicAndHud()
+    public void LevelLoadsWithTutorialMusicAndHud()
     {
         Host.Start("LevelScene", Path);
         GameUtils.SetCurrentLevel(1);
@@ -28,7 +28,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G2_ArrowsAndButtonsRunAndJumpFacingTheWay()
+    public void ArrowsAndButtonsRunAndJumpFacingTheWay()
     {
         Level(1, "key Right 0.3");
         Assert.True(Player.position.x > 1);
@@ -47,7 +47,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G3_PickUpsCountOnTheHudWithTheirSounds()
+    public void PickUpsCountOnTheHudWithTheirSounds()
     {
         Level(1);
         var lines = Run("hold Right 1.5");
@@ -58,7 +58,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G4_FireNeedsAmmoAndABulletDestroysTheMonster()
+    public void FireNeedsAmmoAndABulletDestroysTheMonster()
     {
         Level(1);
         Teleport(12);
@@ -73,7 +73,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G5_CheckPointMovesTheRespawnPoint()
+    public void CheckPointMovesTheRespawnPoint()
     {
         Level(1);
         Teleport(16);
@@ -84,7 +84,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G6_TrapTakesALifeRespawnsAtCheckpointAndEndsTheGameAtNone()
+    public void TrapTakesALifeRespawnsAtCheckpointAndEndsTheGameAtNone()
     {
         Level(1);
         Teleport(16);
@@ -105,7 +105,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G7_CountdownEndsTheGameAtZero()
+    public void CountdownEndsTheGameAtZero()
     {
         Level(4);
         Map.countdownTimer = 2;
@@ -120,7 +120,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G8_KeyGateOpensOnlyWithEveryKey()
+    public void KeyGateOpensOnlyWithEveryKey()
     {
         Level(1);
         Teleport(9);
@@ -137,7 +137,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G9_FinishSavesProgressAndTheFinishPopupCountsUp()
+    public void FinishSavesProgressAndTheFinishPopupCountsUp()
     {
         Level(1, "hold Right 1");
         MapManager.GetInstance.OpenGateFinish();
@@ -163,7 +163,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G9_FinishPopupReplayAndMenu()
+    public void FinishPopupReplayAndMenu()
     {
         Level(1);
         MapManager.GetInstance.OpenGateFinish();
@@ -177,7 +177,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G10_GadgetsLaunchGrowTransportAndMelt()
+    public void GadgetsLaunchGrowTransportAndMelt()
     {
         Level(1);
         Teleport(28);
@@ -209,7 +209,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G11_MovingThingsFollowTheirPaths()
+    public void MovingThingsFollowTheirPaths()
     {
         Level(1);
         var trapAIs = GameObject.FindObjectsOfType<TrapAI>();
@@ -237,7 +237,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G12_PauseShowsSettingsWithAnInterstitialEverySecondPause()
+    public void PauseShowsSettingsWithAnInterstitialEverySecondPause()
     {
         Level(1);
         Assert.DoesNotContain("[ad] interstitial show ", Run("tap ButtonPause"));
@@ -256,7 +256,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G12_MenuOpensGooglePlusOnLevels246()
+    public void MenuOpensGooglePlusOnLevels246()
     {
         Level(1);
         Assert.DoesNotContain(Run("click GameManager OnClickMenu"), l => l.StartsWith("[url]"));
@@ -267,7 +267,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G13_InviteGivesThreeLivesOnceThenGameOver()
+    public void InviteGivesThreeLivesOnceThenGameOver()
     {
         Level(1);
         Teleport(24);
@@ -286,7 +286,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G13_ExitGivesGameOver()
+    public void ExitGivesGameOver()
     {
         Level(1, "click PopupBuyHeart Show", "wait 0.5", "tap ButtonExit");
         Assert.False(GameManager.GetInstance.endGame);
@@ -296,7 +296,7 @@ public class GameTests : Game
     }
 
     [Fact]
-    public void G14_HudTextPopsAboveAPointAndShrinksAway()
+    public void HudTextPopsAboveAPointAndShrinksAway()
     {
         Level(1);
         HUDText.GetInstance.SetText(new Vector3(3, 2), "Hello");

@@ -6,7 +6,7 @@ public class LevelTests : Game
     static ItemLevel Tile(int n) { return GameObject.Find("Grid").transform.GetChild(n - 1).GetComponent<ItemLevel>(); }
 
     [Fact]
-    public void L1_SixteenTilesAndComingSoonOpenHalfASecondLater()
+    public void SixteenTilesAndComingSoonOpenHalfASecondLater()
     {
         Host.Start("LevelScene", Path);
         GameUtils.SaveTimer(75, 2);
@@ -27,7 +27,7 @@ public class LevelTests : Game
     }
 
     [Fact]
-    public void L2_OnlyAnOpenTileStartsItsLevel()
+    public void OnlyAnOpenTileStartsItsLevel()
     {
         Host.Start("LevelScene", Path);
         GameUtils.PassLevel(17);
@@ -38,13 +38,13 @@ public class LevelTests : Game
     }
 
     [Fact]
-    public void L3_BackLoadsTheMenu()
+    public void BackLoadsTheMenu()
     {
         Assert.Contains("[scene] MenuScene", Start("LevelScene", "click LevelManager OnClickBack"));
     }
 
     [Fact]
-    public void X1_LoadingStartsTheGame35SecondsLater()
+    public void LoadingStartsTheGame35SecondsLater()
     {
         Host.Start("Loading", Path);
         GameUtils.SetCurrentLevel(1);

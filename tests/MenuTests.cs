@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Game
 {
     [Fact]
-    public void M1_MenuOpensWithFacebookMusicAndBanner()
+    public void MenuOpensWithFacebookMusicAndBanner()
     {
         var lines = Start("MenuScene", "wait 0.1");
         Assert.Contains("[facebook] init", lines);
@@ -19,13 +19,13 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void M2_PlayLoadsLevelSelect()
+    public void PlayLoadsLevelSelect()
     {
         Assert.Contains("[scene] LevelScene", Start("MenuScene", "tap ButtonPlay"));
     }
 
     [Fact]
-    public void M3_SettingsShowsThenHidesThePanel()
+    public void SettingsShowsThenHidesThePanel()
     {
         Start("MenuScene", "tap ButtonSettings");
         Assert.NotNull(GameObject.Find("SettingsPanel"));
@@ -34,7 +34,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void M4_MusicSwitchesOffAndOnWithItsIcon()
+    public void MusicSwitchesOffAndOnWithItsIcon()
     {
         var lines = Start("MenuScene", "tap ButtonSettings", "tap ButtonMusic");
         Assert.Contains("[music] menu_music stop", lines);
@@ -47,7 +47,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void M5_SoundEffectsFollowTheSoundSwitchNotTheMusic()
+    public void SoundEffectsFollowTheSoundSwitchNotTheMusic()
     {
         Start("MenuScene", "tap ButtonSettings", "tap ButtonSound");
         Assert.Equal("btn_setting/2", Find<tk2dSprite>("ButtonSound").spriteName);
@@ -59,7 +59,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void M6_HelpShowsAndHides02SecondsLater()
+    public void HelpShowsAndHides02SecondsLater()
     {
         Start("MenuScene", "tap ButtonRank");
         Assert.NotNull(GameObject.Find("PopupHelp"));
@@ -70,7 +70,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void M7_MoreGamesShowsTheServersAdsAndLogsAClick()
+    public void MoreGamesShowsTheServersAdsAndLogsAClick()
     {
         var lines = Start("MenuScene", "tap ButtonMoreGames", "wait 0.1");
         Assert.Contains("[scene] MoreGameLandscape", lines);
@@ -82,13 +82,13 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void M8_EscapeQuitsFromTheMenu()
+    public void EscapeQuitsFromTheMenu()
     {
         Assert.Contains("[quit]", Start("MenuScene", "key Escape"));
     }
 
     [Fact]
-    public void P3_FacebookButtonPressDoesNothing()
+    public void FacebookButtonPressDoesNothing()
     {
         Start("MenuScene", "wait 0.1");
         Assert.Empty(Run("tap ButtonFacebook"));
