@@ -52,9 +52,8 @@ public class SoundTrackUtils : SoundManager
 
     void Start()
     {
-        SoundTrackUtils[] instances = FindObjectsOfType<SoundTrackUtils>();
         // A copy that is not the kept instance destroys itself.
-        if (instances.Length > 1 && GetInstance != this)
+        if (GetInstance != this)
         {
             Destroy(gameObject);
         }
