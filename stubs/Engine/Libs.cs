@@ -169,7 +169,7 @@ public static class LeanTween
     internal static void Step()
     {
         foreach (var d in tweens.ToArray())
-            if (d.Step()) tweens.Remove(d);
+            if (tweens.Contains(d) && d.Step()) tweens.Remove(d);
     }
 }
 
