@@ -20,24 +20,23 @@ namespace AdServer
             listener.Start();
             new Thread(() =>
             {
-                while (listener.IsListening)
+                try
                 {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch (Exception) { return; }
-                    var route = ctx.Request.Url.AbsolutePath.Trim('/');
-                    string body = "{}";
-                    if (route == "addLogs") log("[adserver] log " + ctx.Request.Url.Query);
-                    else if (data.TryGetProperty(route, out var entry)) body = entry.GetRawText();
-                    else ctx.Response.StatusCode = 404;
-                    var bytes = Encoding.UTF8.GetBytes(body);
-                    try
+                    while (listener.IsListening)
                     {
+                        var ctx = listener.GetContext();
+                        var route = ctx.Request.Url.AbsolutePath.Trim('/');
+                        string body = "{}";
+                        if (route == "addLogs") log("[adserver] log " + ctx.Request.Url.Query);
+                        else if (data.TryGetProperty(route, out var entry)) body = entry.GetRawText();
+                        else ctx.Response.StatusCode = 404;
+                        var bytes = Encoding.UTF8.GetBytes(body);
                         ctx.Response.ContentType = "application/json";
                         ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                         ctx.Response.Close();
                     }
-                    catch (Exception) { return; } // stopped while answering
                 }
+                catch (Exception) { } // stopped while waiting or answering
             }) { IsBackground = true }.Start();
             return listener;
         }
